@@ -256,21 +256,9 @@ namespace SqlServerStub {
       private static object readValue(BinaryReader r) {
          byte type = r.ReadByte();
          if (type == 0xE7) {
-            ushort maxLength = r.ReadUInt16();
-            r.ReadBytes(5);   // collation
-            if (maxLength != 0xFFFF) {
-               ushort length = r.ReadUInt16();
-               return length == 0xFFFF ? null : Encoding.Unicode.GetString(r.ReadBytes(length));
-            }
-            // nvarchar(max) comes in chunks, ended by an empty one.
-            if (r.ReadUInt64() == ulong.MaxValue) {
-               return null;
-            }
-            MemoryStream text = new MemoryStream();
-            for (int chunk = r.ReadInt32(); chunk > 0; chunk = r.ReadInt32()) {
-               text.Write(r.ReadBytes(chunk), 0, chunk);
-            }
-            return Encoding.Unicode.GetString(text.ToArray());
+            r.ReadBytes(7);   // the maximum length and the collation
+            ushort length = r.ReadUInt16();
+            return length == 0xFFFF ? null : Encoding.Unicode.GetString(r.ReadBytes(length));
          }
          r.ReadByte();   // the type's length
          byte length2 = r.ReadByte();
