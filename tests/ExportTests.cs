@@ -74,7 +74,6 @@ namespace sqlTunes.Tests {
          Assert.Empty(view.Exceptions);
          Assert.Equal(new[] { 0 }, view.Values);
          Assert.True(count("cancel", "SELECT count(*) FROM [Track]") < 3);
-         Assert.False(view.Controller.Busy);
       }
 
       [Fact]

@@ -229,10 +229,9 @@ namespace SqlServerStub {
 
       private static void readRpc(SqliteCommand cmd, byte[] msg, int pos) {
          BinaryReader r = new BinaryReader(new MemoryStream(msg, pos, msg.Length - pos), Encoding.Unicode);
-         ushort nameLength = r.ReadUInt16();
-         string procedure = nameLength == 0xFFFF ? "#" + r.ReadUInt16() : new string(r.ReadChars(nameLength));
-         if (procedure != "#10" && procedure != "sp_executesql") {
-            throw new NotSupportedException("Unsupported procedure " + procedure + ".");
+         // The client names sp_executesql by its number, 10.
+         if (r.ReadUInt16() != 0xFFFF || r.ReadUInt16() != 10) {
+            throw new NotSupportedException("Only sp_executesql is supported.");
          }
          r.ReadUInt16();   // option flags
          // The statement comes first, then the declaration of the parameters, then their values.
@@ -251,7 +250,8 @@ namespace SqlServerStub {
       }
 
       /// <summary>
-      /// Reads a parameter's TYPE_INFO and value: nvarchar, intn, fltn and datetimen.
+      /// Reads a parameter's TYPE_INFO and value: nvarchar, and the program's bigint, float and
+      /// datetime as intn, fltn and datetimen.
       /// </summary>
       private static object readValue(BinaryReader r) {
          byte type = r.ReadByte();
@@ -261,20 +261,15 @@ namespace SqlServerStub {
             return length == 0xFFFF ? null : Encoding.Unicode.GetString(r.ReadBytes(length));
          }
          r.ReadByte();   // the type's length
-         byte length2 = r.ReadByte();
-         if (length2 == 0) {
+         byte valueLength = r.ReadByte();
+         if (valueLength == 0) {
             return null;
          }
          switch (type) {
             case 0x26:
-               switch (length2) {
-                  case 1: return (long)r.ReadByte();
-                  case 2: return (long)r.ReadInt16();
-                  case 4: return (long)r.ReadInt32();
-                  default: return r.ReadInt64();
-               }
+               return r.ReadInt64();   // bigint
             case 0x6D:
-               return length2 == 4 ? r.ReadSingle() : r.ReadDouble();
+               return r.ReadDouble();   // float
             case 0x6F:
                // Days since 1900 and three hundredths of a second.
                DateTime day = new DateTime(1900, 1, 1).AddDays(r.ReadInt32());
