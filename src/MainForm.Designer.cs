@@ -92,7 +92,7 @@ namespace sqlTunes {
             // _openFileDialog
             // 
             this._openFileDialog.FileName = "iTunes Music Library.xml";
-            this._openFileDialog.Filter = "\"XML files|*.xml|All files|*.*";
+            this._openFileDialog.Filter = "XML files|*.xml|All files|*.*";
             this._openFileDialog.Title = "Select your iTunes library file...";
             // 
             // _buttonSelectFile

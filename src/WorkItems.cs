@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Data.SqlClient;
 using System.Threading;
@@ -217,7 +218,7 @@ VALUES
 
             case "real":
                string d = readString(reader);
-               retval = double.Parse(d);
+               retval = double.Parse(d, CultureInfo.InvariantCulture);
                break;
 
             case "date":
