@@ -14,7 +14,7 @@ namespace sqlTunes {
       /// </summary>
       static ErrorHelper() {
          string dir = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-         dir = System.IO.Path.Combine(dir, Application.ProductName);
+         dir = Path.Combine(dir, Application.ProductName);
          _logPath = Path.Combine(dir, _logFileName);
       }
 
