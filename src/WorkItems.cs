@@ -12,8 +12,8 @@ namespace sqlTunes {
       /// <summary>
       /// Runs on a thread pool thread; every UI call goes through the view, which marshals it.
       /// </summary>
-      public static void Export(object status) {
-         IMainFormView view = (IMainFormView)status;
+      public static void Export(object state) {
+         IMainFormView view = (IMainFormView)state;
          try {
             view.ProgressStart();
 
