@@ -241,8 +241,7 @@ VALUES
                break;
 
             case "data":
-               string dt2 = readString(reader);
-               retval = Convert.FromBase64String(dt2);
+               retval = Convert.FromBase64String(readString(reader));
                break;
 
             case "dict":
