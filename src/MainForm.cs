@@ -14,7 +14,7 @@ namespace sqlTunes {
 
       #endregion
 
-      #region IMainForm properties
+      #region IMainFormView properties
 
       public string SQLServer {
          get {
@@ -45,7 +45,7 @@ namespace sqlTunes {
 
       #endregion
       
-      #region IMainForm utility methods
+      #region IMainFormView utility methods
 
       public DialogResult OpenFileDialogShow(out string fileName) {
          DialogResult result = _openFileDialog.ShowDialog(this);
